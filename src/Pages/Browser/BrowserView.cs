@@ -1,10 +1,11 @@
 using ReactiveUI;
 using CefSharp;
 using System.Reactive.Disposables;
+using FormsDialogResult = System.Windows.Forms.DialogResult;
 
 namespace SyreVik.Pages.Browser
 {
-    public partial class BrowserView : ReactiveWindow<BrowserViewModel>
+    public partial class BrowserView : ReactiveWindow<BrowserViewModel>, IWindow
     {
         public BrowserView()
         {
@@ -53,6 +54,11 @@ namespace SyreVik.Pages.Browser
         private void CloseWindow(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
         {
             Close();
+        }
+
+        FormsDialogResult IWindow.ShowDialog()
+        {
+            return ShowDialog() == true ? FormsDialogResult.OK : FormsDialogResult.Cancel;
         }
     }
 }
