@@ -21,10 +21,10 @@ namespace SyreVik.Config
             LoadFromResource(resource);
 
             // The override file is optional; if the directory cannot be determined it is skipped.
-            string? executeablePath = Path.GetDirectoryName(fileUtility.GetExecutableFileName());
-            if (executeablePath != null)
+            string? executableDirectory = Path.GetDirectoryName(fileUtility.GetExecutableFileName());
+            if (executableDirectory != null)
             {
-                string filePath = Path.Combine(executeablePath, fileName);
+                string filePath = Path.Combine(executableDirectory, fileName);
                 LoadFromFile(filePath);
             }
 

@@ -137,7 +137,7 @@ namespace SyreVik.Pages.Browser
         public ReactiveCommand<Unit, Unit> SendStats;
         public ReactiveCommand<Unit, Unit> ResetScreen;
 
-        public BrowserViewModel(IAppSettings appSettings, IWindowService windowService, IProcessUtility processUtility, IAutoUpdaterUtility autoUpdateUtility, IStatsReportingService statsReportingService, Options? args)
+        public BrowserViewModel(IAppSettings appSettings, IWindowService windowService, IProcessUtility processUtility, IAutoUpdaterUtility autoUpdaterUtility, IStatsReportingService statsReportingService, Options? args)
         {
             this.processUtility = processUtility;
 
@@ -184,20 +184,20 @@ namespace SyreVik.Pages.Browser
 
                 // Output is read to the end before waiting for exit, so a full output pipe cannot
                 // block the child.
-                string o = process.StandardOutput.ReadToEnd().TrimEnd();
+                string output = process.StandardOutput.ReadToEnd().TrimEnd();
                 process.WaitForExit();
                 windowService.ShowModalForm<InfoViewModel, BrowserViewModel>(vm =>
                 {
                     vm.Title = "ipconfig";
-                    vm.Text = o;
+                    vm.Text = output;
                 });
             });
 
             CheckForUpdate = ReactiveCommand.Create(() => {
                 // A manual check asks the updater to report errors, which automatic checks may
                 // not.
-                autoUpdateUtility.ReportErrors = true;
-                autoUpdateUtility.Start();
+                autoUpdaterUtility.ReportErrors = true;
+                autoUpdaterUtility.Start();
             });
 
             SendStats = ReactiveCommand.CreateFromTask(async () =>
