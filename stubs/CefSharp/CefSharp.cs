@@ -15,13 +15,9 @@ namespace CefSharp
 
     public class WindowInfo
     {
-        public IntPtr ParentHandle { get; private set; }
-        public string? WindowName { get; private set; }
-
         public void SetAsPopup(IntPtr parentHandle, string windowName)
         {
-            ParentHandle = parentHandle;
-            WindowName = windowName;
+            // No dev tools window is opened here, so there is nothing to place.
         }
     }
 
@@ -70,17 +66,14 @@ namespace CefSharp
     }
 
     /// <summary>
-    /// Chromium's network error codes, those that SyreVik names and a few common failures.
+    /// Chromium's network error codes that SyreVik names, and one failure for its tests.
     /// </summary>
     public enum CefErrorCode
     {
-        None = 0,
         IoPending = -1,
         Aborted = -3,
         ContextShutDown = -26,
         ConnectionRefused = -102,
-        NameNotResolved = -105,
-        InternetDisconnected = -106,
         QuicGoawayRequestCanBeRetried = -368
     }
 
@@ -113,11 +106,8 @@ namespace CefSharp
 
     public static class Cef
     {
-        public static bool IsInitialized { get; private set; }
-
         public static bool Initialize(Wpf.CefSettings settings)
         {
-            IsInitialized = true;
             return true;
         }
     }
